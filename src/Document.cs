@@ -1,0 +1,142 @@
+using System;
+using System.Collections;
+using System.Threading;
+using System.Windows.Forms;
+using ChainEditor;
+
+public unsafe partial class Document : IDisposable
+{
+	public Document(Form1 form1, string @base)
+	{
+		// The converted path is only needed for doc_new and is freed right after, so the native
+		// document must not keep this pointer.
+		sbyte* string2 = Module1.fn(@base);
+		doc = Module1.doc_new(string2);
+		form = form1;
+		basedir = @base;
+		Module1.free(string2);
+	}
+
+	public Enumerator enumNames()
+	{
+		return new Enumerator(this);
+	}
+
+	public bool cutSelection(ListBox listbox)
+	{
+		// Deletion runs only if the copy succeeded, so a failed copy leaves the selection in
+		// place.
+		return copySelection(listbox.SelectedIndices) && deleteSelection(listbox);
+	}
+
+	private void release()
+	{
+		Doc* doc = this.doc;
+
+		if (doc != null)
+		{
+			Module1.doc_free(doc);
+		}
+	}
+
+	public void setSelectionLabel(ListBox.SelectedIndexCollection list)
+	{
+		string msg = "Edits above will affect the following " + list.Count + " child presets: ";
+
+		// An empty selection disables the edit fields so edits cannot target zero presets.
+		if (list.Count == 0)
+		{
+			form.setSelectionLabel("No child presets selected");
+			form.setFieldEnabled(false);
+		}
+		else
+		{
+			for (int i = 0; i < list.Count; i++)
+			{
+				if (i != 0)
+				{
+					msg += ", ";
+				}
+
+				// Each selected index is shown as the list item text, separated by commas after
+				// the first.
+				msg += form.item_at(list[i]);
+			}
+
+			form.setSelectionLabel(msg);
+			form.setFieldEnabled(true);
+		}
+	}
+
+	public string filename()
+	{
+		return new string(Module1.doc_filename(doc));
+	}
+
+	public void reloadall(string docName)
+	{
+		reloadall(docName, true);
+	}
+
+	public void reloadall()
+	{
+		reloadall("", false);
+	}
+
+	public int repeatChain()
+	{
+		return Module1.doc_repeatchain(doc);
+	}
+
+	/**
+	 * @post   this document will no longer be valid and must not be accessed
+	 */
+
+	public void windowclosed()
+	{
+		Doc* doc = this.doc;
+
+		if (doc != null)
+		{
+			Module1.doc_free(doc);
+		}
+
+		// Clearing the pointer keeps a later Dispose from freeing the native document a second
+		// time.
+		this.doc = null;
+	}
+
+	protected virtual void Dispose(bool te_parm_disposing)
+	{
+		if (te_parm_disposing)
+		{
+			Doc* doc = this.doc;
+
+			if (doc != null)
+			{
+				Module1.doc_free(doc);
+			}
+
+			this.doc = null;
+		}
+	}
+
+	// Public implementation of Dispose pattern callable by consumers. 
+	public void Dispose()
+	{
+		Dispose(true);
+		GC.SuppressFinalize(this);
+	}
+
+	public Doc* doc;
+
+	public Form1 form;
+
+	public int suspendupdates;
+
+	public string basedir;
+
+	public static Mutex @lock = new Mutex();
+
+	public static ArrayList docs = new ArrayList();
+}
