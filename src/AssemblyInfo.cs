@@ -1,5 +1,6 @@
 using System;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 
 //
 // General Information about an assembly is controlled through the following 
@@ -12,6 +13,7 @@ using System.Reflection;
 [assembly: AssemblyProduct("ChainEditor")]
 [assembly: AssemblyCopyright("Copyright © Example Audio, Inc. 2005")]
 [assembly: AssemblyCulture("")]
+[assembly: InternalsVisibleTo("ChainEditor.Tests")]
 
 //
 // Version information for an assembly consists of the following four values:

@@ -29,6 +29,57 @@ public unsafe partial class Document : IDisposable
 		return copySelection(listbox.SelectedIndices) && deleteSelection(listbox);
 	}
 
+	/// <summary>
+	/// Hands the selected children to the clipboard as chain text; false when nothing was copied.
+	/// </summary>
+	public bool copySelection(ListBox.SelectedIndexCollection list)
+	{
+		int len;
+		int* sel = Module1.getSelectedIndices(list, &len);
+		int copied = Module1.doc_copy(doc, sel, len, Module1.copyToClipboard, doc);
+		Module1.free(sel);
+		return copied > 0;
+	}
+
+	/// <summary>
+	/// Removes the selected children and refills the list; false when nothing was removed.
+	/// </summary>
+	public bool deleteSelection(ListBox listbox)
+	{
+		int len;
+		int* sel = Module1.getSelectedIndices(listbox.SelectedIndices, &len);
+		int removed = Module1.doc_deletechildren(doc, sel, len);
+		Module1.free(sel);
+		reloadall();
+		return removed > 0;
+	}
+
+	/// <summary>
+	/// Refills the presets list from the children's names and updates the preset count; with
+	/// setTitle the window's title becomes docName.
+	/// </summary>
+	public void reloadall(string docName, bool setTitle)
+	{
+		ListBox listbox = form.presets;
+		listbox.BeginUpdate();
+		listbox.Items.Clear();
+		using (Enumerator names = enumNames())
+		{
+			string name;
+			while ((name = names.next()) != null)
+			{
+				listbox.Items.Add(name);
+			}
+		}
+
+		listbox.EndUpdate();
+		Module1.updatePresetCount(form, doc);
+		if (setTitle)
+		{
+			form.Text = docName;
+		}
+	}
+
 	private void release()
 	{
 		Doc* doc = this.doc;
@@ -138,5 +189,7 @@ public unsafe partial class Document : IDisposable
 
 	public static Mutex @lock = new Mutex();
 
-	public static ArrayList docs = new ArrayList();
+	// Each open window's Document, keyed by its native Doc* (as an IntPtr), the context that
+	// doc_copy hands to Module1.copyToClipboard.
+	public static Hashtable docs = new Hashtable();
 }

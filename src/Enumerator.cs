@@ -12,6 +12,15 @@ public unsafe class Enumerator : IDisposable
 		this.docEnum = Module1.doc_enum_names(doc.doc);
 	}
 
+	/// <summary>
+	/// The next child's name, or null after the last one.
+	/// </summary>
+	public string next()
+	{
+		sbyte* name = (sbyte*)Module1.enum_next(docEnum);
+		return name == null ? null : new string(name);
+	}
+
 	private void release()
 	{
 		DocEnum* docEnum = this.docEnum;

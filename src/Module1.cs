@@ -14,87 +14,115 @@ internal partial class Module1
     /// length are passed straight through, so the buffer must stay allocated for the duration of
     /// the call.
     /// </summary>
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_setwobble_harm(Doc* p0, sbyte* p1, int* p2, int p3);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_setwobble_freq_steps(Doc* p0, int p1, int* p2, int p3);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_setwobble_freq_percent(Doc* p0, double p1, int* p2, int p3);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_setwobble_freq(Doc* p0, sbyte* p1, int* p2, int p3);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_setwobble_amp_steps(Doc* p0, int p1, int* p2, int p3);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_setwobble_amp_percent(Doc* p0, double p1, int* p2, int p3);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_setwobble_amp(Doc* p0, sbyte* p1, int* p2, int p3);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_setswapwaveformtime(Doc* p0, int p1, int* p2, int p3);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_setswapfreqamp(Doc* p0, int p1, int* p2, int p3);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_setstopwhencomplete(Doc* p0, int p1, int* p2, int p3);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_setspacerdwell(Doc* p0, int p1, int* p2, int p3);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_setspacerfreq(Doc* p0, double p1, int* p2, int p3);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_setspacercheck(Doc* p0, int p1, int* p2, int p3);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_setsortfrequencies(Doc* p0, sbyte* p1, int* p2, int p3);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_setshadowgen(Doc* p0, int p1, int* p2, int p3);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_setshadowfactor(Doc* p0, double p1, int* p2, int p3);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_setshadowconstant(Doc* p0, double p1, int* p2, int p3);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_setrepeatsequence(Doc* p0, int p1, int* p2, int p3);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_setrunto(Doc* p0, sbyte* p1, int* p2, int p3);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_setrunfrom(Doc* p0, sbyte* p1, int* p2, int p3);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_setrunfor(Doc* p0, double p1, int* p2, int p3);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_setrepeatchain(Doc* p0, int p1, int* p2, int p3);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_setremoveduplicate(Doc* p0, int p1, int* p2, int p3);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_setreducelimit(Doc* p0, int p1, int* p2, int p3);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_setreduce(Doc* p0, int p1, int* p2, int p3);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_setramp2(Doc* p0, int p1, int* p2, int p3);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_setramp1(Doc* p0, int p1, int* p2, int p3);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_setramp(Doc* p0, double p1, int* p2, int p3);
 
@@ -102,102 +130,134 @@ internal partial class Module1
     /// Text values cross as 8-bit null-terminated strings. Managed strings must be converted to
     /// that form before the call.
     /// </summary>
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_setname(Doc* p0, sbyte* p1, int* p2, int p3);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_setphase2(Doc* p0, double p1, int* p2, int p3);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_setphase1(Doc* p0, double p1, int* p2, int p3);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_setout2subtract(Doc* p0, int p1, int* p2, int p3);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_setout2follow(Doc* p0, int p1, int* p2, int p3);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_setout2factor(Doc* p0, double p1, int* p2, int p3);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_setout2constant(Doc* p0, double p1, int* p2, int p3);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_setout1fixedhz(Doc* p0, double p1, int* p2, int p3);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_setout1fixed(Doc* p0, int p1, int* p2, int p3);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_setoffset2(Doc* p0, int p1, int* p2, int p3);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_setoffset1(Doc* p0, int p1, int* p2, int p3);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_setcomment(Doc* p0, sbyte* p1, int* p2, int p3);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_setmodulate(Doc* p0, int p1, int* p2, int p3);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_setlock(Doc* p0, int p1, int* p2, int p3);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_setharmonictype(Doc* p0, sbyte* p1, int* p2, int p3);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_setgate2(Doc* p0, int p1, int* p2, int p3);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_setgate1(Doc* p0, int p1, int* p2, int p3);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_setgate(Doc* p0, double p1, int* p2, int p3);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_setfrequencymultiplier(Doc* p0, double p1, int* p2, int p3);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_setfreqmin2(Doc* p0, int p1, int* p2, int p3);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_setfreqmin1(Doc* p0, int p1, int* p2, int p3);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_setfreqmax2(Doc* p0, int p1, int* p2, int p3);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_setfreqmax1(Doc* p0, int p1, int* p2, int p3);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_setdwellmultiplier(Doc* p0, double p1, int* p2, int p3);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_setduty(Doc* p0, double p1, int* p2, int p3);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_setapplydisintegrative(Doc* p0, int p1, int* p2, int p3);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_setamplitude2(Doc* p0, double p1, int* p2, int p3);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_setamplitude(Doc* p0, double p1, int* p2, int p3);
 
     /// <summary>
     /// Redo takes only the document. Undo also takes an index buffer and count.
     /// </summary>
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_redo(Doc* p0);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_canredo(Doc* p0);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_undo(Doc* p0, int* p1, int p2);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_canundo(Doc* p0);
 
@@ -205,18 +265,22 @@ internal partial class Module1
     /// Save and save-as take file names as 8-bit strings along with the same index buffer and count
     /// as the setters.
     /// </summary>
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_saveas(Doc* p0, sbyte* p1, sbyte* p2, int p3, int* p4, int p5);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe sbyte* doc_filename(Doc* p0);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_save(Doc* p0, sbyte* p1, int p2, int* p3, int p4);
 
     /// <summary>
     /// Paste takes two string and length pairs as well as the index buffer and count.
     /// </summary>
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_paste(Doc* p0, sbyte* p1, int p2, sbyte* p3, int p4, int* p5, int p6);
 
@@ -224,6 +288,7 @@ internal partial class Module1
     /// Import takes the array built by toNativeFiles and its count. The caller still owns that
     /// array and releases it afterwards through freeFiles.
     /// </summary>
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_importfiles(Doc* p0, sbyte** p1, int p2, int p3, sbyte* p4, int p5, int* p6, int p7, int p8, int* p9);
 
@@ -231,171 +296,227 @@ internal partial class Module1
     /// The getters below without a children suffix read a single document-level value and take only
     /// the document.
     /// </summary>
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe sbyte* doc_wobble_harm(Doc* p0);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_wobble_freq_steps(Doc* p0);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe double doc_wobble_freq_percent(Doc* p0);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe sbyte* doc_wobble_freq(Doc* p0);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_wobble_amp_steps(Doc* p0);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe double doc_wobble_amp_percent(Doc* p0);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe sbyte* doc_wobble_amp(Doc* p0);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe sbyte* doc_time(Doc* p0);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_swapwaveformtime(Doc* p0);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_swapfreqamp(Doc* p0);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_stopwhencomplete(Doc* p0);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_spacerdwell(Doc* p0);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe double doc_spacerfreq(Doc* p0);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_spacercheck(Doc* p0);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe sbyte* doc_sortfrequencies(Doc* p0);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_shadowgen(Doc* p0);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe double doc_shadowfactor(Doc* p0);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe double doc_shadowconstant(Doc* p0);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_repeatsequence(Doc* p0);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_removeduplicate(Doc* p0);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe sbyte* doc_runto(Doc* p0);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe sbyte* doc_runfrom(Doc* p0);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe double doc_runfor(Doc* p0);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_reducelimit(Doc* p0);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_reduce(Doc* p0);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_ramp2(Doc* p0);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_ramp1(Doc* p0);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe double doc_ramp(Doc* p0);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe double doc_phase2(Doc* p0);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe double doc_phase1(Doc* p0);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_out2subtract(Doc* p0);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_out2follow(Doc* p0);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe double doc_out2factor(Doc* p0);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe double doc_out2constant(Doc* p0);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe double doc_out1fixedhz(Doc* p0);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_out1fixed(Doc* p0);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_offset2(Doc* p0);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_offset1(Doc* p0);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe sbyte* doc_name(Doc* p0);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_modulate(Doc* p0);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_lock(Doc* p0);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe sbyte* doc_harmonictype(Doc* p0);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_gate2(Doc* p0);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_gate1(Doc* p0);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe double doc_gate(Doc* p0);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe double doc_frequencymultiplier(Doc* p0);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_freqmin2(Doc* p0);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_freqmin1(Doc* p0);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_freqmax2(Doc* p0);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_freqmax1(Doc* p0);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe double doc_dwellmultiplier(Doc* p0);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe double doc_duty(Doc* p0);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe sbyte* doc_comment(Doc* p0);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_applydisintegrative(Doc* p0);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe double doc_amplitude2(Doc* p0);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe double doc_amplitude(Doc* p0);
 
@@ -404,171 +525,227 @@ internal partial class Module1
     /// buffer. Their results go to setDouble, setInt and setCheck, which turn NaN or int.MinValue
     /// into a blank or indeterminate control.
     /// </summary>
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe sbyte* doc_wobble_harmchildren(Doc* p0, int* p1, int p2);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_wobble_freq_stepschildren(Doc* p0, int* p1, int p2);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe double doc_wobble_freq_percentchildren(Doc* p0, int* p1, int p2);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe sbyte* doc_wobble_freqchildren(Doc* p0, int* p1, int p2);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_wobble_amp_stepschildren(Doc* p0, int* p1, int p2);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe double doc_wobble_amp_percentchildren(Doc* p0, int* p1, int p2);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe sbyte* doc_wobble_ampchildren(Doc* p0, int* p1, int p2);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe sbyte* doc_timechildren(Doc* p0, int* p1, int p2);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_swapwaveformtimechildren(Doc* p0, int* p1, int p2);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_swapfreqampchildren(Doc* p0, int* p1, int p2);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_stopwhencompletechildren(Doc* p0, int* p1, int p2);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_spacerdwellchildren(Doc* p0, int* p1, int p2);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe double doc_spacerfreqchildren(Doc* p0, int* p1, int p2);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_spacercheckchildren(Doc* p0, int* p1, int p2);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe sbyte* doc_sortfrequencieschildren(Doc* p0, int* p1, int p2);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_shadowgenchildren(Doc* p0, int* p1, int p2);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe double doc_shadowfactorchildren(Doc* p0, int* p1, int p2);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe double doc_shadowconstantchildren(Doc* p0, int* p1, int p2);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe sbyte* doc_runtochildren(Doc* p0, int* p1, int p2);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe sbyte* doc_runfromchildren(Doc* p0, int* p1, int p2);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe double doc_runforchildren(Doc* p0, int* p1, int p2);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_repeatsequencechildren(Doc* p0, int* p1, int p2);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_removeduplicatechildren(Doc* p0, int* p1, int p2);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_reducelimitchildren(Doc* p0, int* p1, int p2);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_reducechildren(Doc* p0, int* p1, int p2);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_ramp2children(Doc* p0, int* p1, int p2);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_ramp1children(Doc* p0, int* p1, int p2);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe double doc_rampchildren(Doc* p0, int* p1, int p2);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe double doc_phase2children(Doc* p0, int* p1, int p2);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe double doc_phase1children(Doc* p0, int* p1, int p2);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_out2subtractchildren(Doc* p0, int* p1, int p2);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_out2followchildren(Doc* p0, int* p1, int p2);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe double doc_out2factorchildren(Doc* p0, int* p1, int p2);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe double doc_out2constantchildren(Doc* p0, int* p1, int p2);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe double doc_out1fixedhzchildren(Doc* p0, int* p1, int p2);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_out1fixedchildren(Doc* p0, int* p1, int p2);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_offset2children(Doc* p0, int* p1, int p2);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_offset1children(Doc* p0, int* p1, int p2);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe sbyte* doc_namechildren(Doc* p0, int* p1, int p2);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_modulatechildren(Doc* p0, int* p1, int p2);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_lockchildren(Doc* p0, int* p1, int p2);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe sbyte* doc_harmonictypechildren(Doc* p0, int* p1, int p2);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_gate2children(Doc* p0, int* p1, int p2);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_gate1children(Doc* p0, int* p1, int p2);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe double doc_gatechildren(Doc* p0, int* p1, int p2);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe double doc_frequencymultiplierchildren(Doc* p0, int* p1, int p2);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_freqmin2children(Doc* p0, int* p1, int p2);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_freqmin1children(Doc* p0, int* p1, int p2);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_freqmax2children(Doc* p0, int* p1, int p2);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_freqmax1children(Doc* p0, int* p1, int p2);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe double doc_dwellmultiplierchildren(Doc* p0, int* p1, int p2);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe double doc_dutychildren(Doc* p0, int* p1, int p2);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe sbyte* doc_commentchildren(Doc* p0, int* p1, int p2);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_applydisintegrativechildren(Doc* p0, int* p1, int p2);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe double doc_amplitude2children(Doc* p0, int* p1, int p2);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe double doc_amplitudechildren(Doc* p0, int* p1, int p2);
 
@@ -576,15 +753,29 @@ internal partial class Module1
     /// Move, delete and the children getters take the same index buffer and count. After a move,
     /// setSelectedIndices re-selects the shifted rows.
     /// </summary>
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_move_down(Doc* p0, int* p1, int p2);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_move_up(Doc* p0, int* p1, int p2);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_deletechildren(Doc* p0, int* p1, int p2);
 
+    /// <summary>
+    /// Copy writes the selected children as chain text and hands it to the callback once, with
+    /// the context it was given: copyToClipboard and the document's key in Document.docs.
+    /// </summary>
+    internal unsafe delegate void CopyCallback(void* context, sbyte* copy_data);
+
+    [DllImport("chaindoc")]
+    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+    public static extern unsafe int doc_copy(Doc* p0, int* p1, int p2, CopyCallback p3, void* p4);
+
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_repeatchain(Doc* p0);
 
@@ -592,24 +783,30 @@ internal partial class Module1
     /// Returns an int pointer and fills four out-parameters. The caller must supply valid storage
     /// for all four.
     /// </summary>
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int* doc_appstate(Doc* p0, int* p1, int* p2, int* p3, int* p4);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe sbyte* doc_runtimestr(Doc* p0, sbyte* p1);
 
     /// <summary>
     /// Pairs with doc_new. Every document created there must be released here exactly once.
     /// </summary>
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe void doc_free(Doc* p0);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe Doc* doc_new(sbyte* p0);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_openfile(Doc* p0, sbyte* p1, sbyte* p2, int p3, int* p4, int p5);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int doc_childrencount(Doc* p0);
 
@@ -637,12 +834,15 @@ internal partial class Module1
     /// A DocEnum from doc_enum_names is advanced with enum_next and must be released with
     /// enum_free.
     /// </summary>
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe void* enum_next(DocEnum* p0);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe void enum_free(DocEnum* p0);
 
+    [DllImport("chaindoc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe DocEnum* doc_enum_names(Doc* p0);
 
@@ -651,7 +851,7 @@ internal partial class Module1
     /// actually opened. Windows that failed to open are created but never shown.
     /// </summary>
     [STAThread]
-    internal static int main(string[] args)
+    internal static int Main(string[] args)
     {
         int num = 0;
         int opened = 0;
@@ -720,14 +920,13 @@ internal partial class Module1
     /// <summary>
     /// Releases an array built by toNativeFiles together with every non-null string in it. It
     /// always returns null so a caller can clear its own pointer in the same statement. Each slot
-    /// is read as a 32-bit value, which matches the 4-byte stride used when the array was filled.
-    /// The layout therefore only holds while pointers are 4 bytes wide.
+    /// is read as a pointer-sized value, the stride used when the array was filled.
     /// </summary>
     internal static unsafe sbyte** freeFiles(sbyte** files, int filelen)
     {
         for (int num = 0; num < filelen; num++)
         {
-            uint num2 = (uint)(*(int*)(num * 4 + (nint)files));
+            nint num2 = *(nint*)(num * sizeof(nint) + (nint)files);
             if (num2 != 0)
                 free((void*)num2);
         }
@@ -750,21 +949,21 @@ internal partial class Module1
         // calloc zero-fills the slots. This is what lets the cleanup loop below walk all num
         // entries and free only the ones already filled, even when the failure happens part-way
         // through.
-        sbyte** ptr = (sbyte**)calloc((uint)num, 4u);
+        sbyte** ptr = (sbyte**)calloc((uint)num, (uint)sizeof(nint));
         if (ptr == null)
             return null;
         for (int num2 = 0; num2 < num; num2++)
         {
             string text = FileNames[num2];
             sbyte* ptr2 = toNativeString(text);
-            *(int*)(num2 * 4 + (nint)ptr) = (int)ptr2;
+            *(nint*)(num2 * sizeof(nint) + (nint)ptr) = (nint)ptr2;
             // Any single conversion failure discards everything built so far. The caller never
             // sees a partly filled array.
             if (ptr2 == null)
             {
                 for (int num3 = 0; num3 < num; num3++)
                 {
-                    uint num4 = (uint)(*(int*)(num3 * 4 + (nint)ptr));
+                    nint num4 = *(nint*)(num3 * sizeof(nint) + (nint)ptr);
                     if (num4 != 0)
                         free((void*)num4);
                 }
@@ -776,6 +975,30 @@ internal partial class Module1
 
         *len = num;
         return ptr;
+    }
+
+    /// <summary>
+    /// Converts a managed string to a null-terminated 8-bit copy in the system ANSI code page. The
+    /// copy comes from this class's malloc, so the caller releases it with free. Returns null when
+    /// the allocation fails.
+    /// </summary>
+    internal static unsafe sbyte* toNativeString(string text)
+    {
+        byte[] bytes = System.Text.Encoding.Default.GetBytes(text);
+        sbyte* ptr = (sbyte*)malloc((uint)bytes.Length + 1);
+        if (ptr == null)
+            return null;
+        Marshal.Copy(bytes, 0, (IntPtr)ptr, bytes.Length);
+        ptr[bytes.Length] = 0;
+        return ptr;
+    }
+
+    /// <summary>
+    /// The file or folder name as a native string, as toNativeString makes it.
+    /// </summary>
+    internal static unsafe sbyte* fn(string name)
+    {
+        return toNativeString(name);
     }
 
     /// <summary>
