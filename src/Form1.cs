@@ -106,14 +106,18 @@ namespace ChainEditor
 				if (document.suspendupdates == 0)
 					selectionChanged();
 			};
+			countLabel.Name = "count";
 			countLabel.SetBounds(8, 478, 260, 20);
 			Label repeatLabel = new Label();
 			repeatLabel.Text = "Repeat chain:";
 			repeatLabel.SetBounds(8, 504, 100, 20);
+			repeatBox.Name = "repeatchain";
 			repeatBox.SetBounds(110, 502, 60, 20);
 			repeatBox.Validated += delegate { applyRepeatChain(); };
+			runtimeLabel.Name = "runtime";
 			runtimeLabel.SetBounds(8, 530, 260, 20);
 			tabs.SetBounds(280, 32, 612, 440);
+			selectionLabel.Name = "selection";
 			selectionLabel.SetBounds(280, 478, 612, 110);
 			buildFields();
 			Controls.AddRange(new Control[] { tabs, presets, countLabel, repeatLabel, repeatBox, runtimeLabel, selectionLabel, menu });
@@ -162,7 +166,8 @@ namespace ChainEditor
 					if (field.kind == 'f')
 					{
 						CheckBox check = new CheckBox();
-						check.CheckStateChanged += delegate { applyFlag(field); };
+						check.AutoCheck = false;
+						check.Click += delegate { applyFlag(field); };
 						field.box = check;
 					}
 					else if (field.kind == 'o')
@@ -593,11 +598,14 @@ namespace ChainEditor
 			Module1.free(sel);
 		}
 
+		/// <summary>
+		/// A click on a check box sets its flag on the selected presets: off when it showed checked,
+		/// else on. The reload then shows the new state.
+		/// </summary>
 		private void applyFlag(Field field)
 		{
-			CheckState state = ((CheckBox)field.box).CheckState;
-			if (document.suspendupdates == 0 && state != CheckState.Indeterminate)
-				applyInt(field, state == CheckState.Checked ? 1 : 0, null);
+			if (document.suspendupdates == 0)
+				applyInt(field, ((CheckBox)field.box).CheckState == CheckState.Checked ? 0 : 1, null);
 		}
 
 		/// <summary>
