@@ -218,40 +218,29 @@ static const char *text_shared(Doc *d, int f, const int *sel, int n)
 	return keep(d, v ? v : "");
 }
 
+/* The same for a number: none when the rows differ or no row is given. */
+#define SHARED(type, none, value) \
+	type v = none; \
+	int i, any = 0; \
+	for (i = 0; i < n; i++) \
+		if (valid(d, sel[i])) \
+		{ \
+			type t = value; \
+			if (any && t != v) \
+				return none; \
+			v = t; \
+			any = 1; \
+		} \
+	return v;
+
 static double double_shared(Doc *d, int f, const int *sel, int n)
 {
-	double v = NAN;
-	int i, any = 0;
-
-	for (i = 0; i < n; i++)
-		if (valid(d, sel[i]))
-		{
-			double t = d->chain.kids[sel[i]]->dbl[f];
-
-			if (any && t != v)
-				return NAN;
-			v = t;
-			any = 1;
-		}
-	return v;
+	SHARED(double, NAN, d->chain.kids[sel[i]]->dbl[f])
 }
 
 static int int_shared(Doc *d, int f, const int *sel, int n)
 {
-	int v = INT_MIN;
-	int i, any = 0;
-
-	for (i = 0; i < n; i++)
-		if (valid(d, sel[i]))
-		{
-			int t = d->chain.kids[sel[i]]->num[f];
-
-			if (any && t != v)
-				return INT_MIN;
-			v = t;
-			any = 1;
-		}
-	return v;
+	SHARED(int, INT_MIN, d->chain.kids[sel[i]]->num[f])
 }
 
 /* Every row, as the selection that doc_X reads over. */
