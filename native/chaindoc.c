@@ -200,6 +200,9 @@ static int valid(const Doc *d, int row)
 	return row >= 0 && row < d->chain.count;
 }
 
+/* The i-th row the shared readers look at: sel[i], or row i itself when doc_X reads every row. */
+#define ROW (sel ? sel[i] : i)
+
 /* The value that the selected rows share: NaN, INT_MIN or "" when they differ or none is given. */
 static const char *text_shared(Doc *d, int f, const int *sel, int n)
 {
@@ -207,9 +210,9 @@ static const char *text_shared(Doc *d, int f, const int *sel, int n)
 	int i;
 
 	for (i = 0; i < n; i++)
-		if (valid(d, sel[i]))
+		if (valid(d, ROW))
 		{
-			const char *t = text_of(d->chain.kids[sel[i]], f);
+			const char *t = text_of(d->chain.kids[ROW], f);
 
 			if (v && strcmp(v, t) != 0)
 				return keep(d, "");
@@ -223,7 +226,7 @@ static const char *text_shared(Doc *d, int f, const int *sel, int n)
 	type v = none; \
 	int i, any = 0; \
 	for (i = 0; i < n; i++) \
-		if (valid(d, sel[i])) \
+		if (valid(d, ROW)) \
 		{ \
 			type t = value; \
 			if (any && t != v) \
@@ -235,30 +238,13 @@ static const char *text_shared(Doc *d, int f, const int *sel, int n)
 
 static double double_shared(Doc *d, int f, const int *sel, int n)
 {
-	SHARED(double, NAN, d->chain.kids[sel[i]]->dbl[f])
+	SHARED(double, NAN, d->chain.kids[ROW]->dbl[f])
 }
 
 static int int_shared(Doc *d, int f, const int *sel, int n)
 {
-	SHARED(int, INT_MIN, d->chain.kids[sel[i]]->num[f])
+	SHARED(int, INT_MIN, d->chain.kids[ROW]->num[f])
 }
-
-/* Every row, as the selection that doc_X reads over. */
-static int *all_rows(const Doc *d)
-{
-	int *rows = malloc(sizeof(int) * (d->chain.count + 1));
-	int i;
-
-	for (i = 0; i < d->chain.count; i++)
-		rows[i] = i;
-	return rows;
-}
-
-#define ALL_ROWS(call) \
-	int *rows = all_rows(d); \
-	__typeof__(call) v = call; \
-	free(rows); \
-	return v;
 
 /* Setters: count the rows that change; if any, one undo step, then change them. */
 #define SETTER(test, assign) \
@@ -299,15 +285,15 @@ static int set_int(Doc *d, int f, int v, const int *sel, int n)
 
 #define TEXT_CALLS(k) \
 	const char *doc_##k##children(Doc *d, const int *sel, int n) { return text_shared(d, F_##k, sel, n); } \
-	const char *doc_##k(Doc *d) { ALL_ROWS(text_shared(d, F_##k, rows, d->chain.count)) } \
+	const char *doc_##k(Doc *d) { return text_shared(d, F_##k, NULL, d->chain.count); } \
 	int doc_set##k(Doc *d, const char *v, const int *sel, int n) { return set_text(d, F_##k, v, sel, n); }
 #define DOUBLE_CALLS(k) \
 	double doc_##k##children(Doc *d, const int *sel, int n) { return double_shared(d, F_##k, sel, n); } \
-	double doc_##k(Doc *d) { ALL_ROWS(double_shared(d, F_##k, rows, d->chain.count)) } \
+	double doc_##k(Doc *d) { return double_shared(d, F_##k, NULL, d->chain.count); } \
 	int doc_set##k(Doc *d, double v, const int *sel, int n) { return set_double(d, F_##k, v, sel, n); }
 #define INT_CALLS(k) \
 	int doc_##k##children(Doc *d, const int *sel, int n) { return int_shared(d, F_##k, sel, n); } \
-	int doc_##k(Doc *d) { ALL_ROWS(int_shared(d, F_##k, rows, d->chain.count)) } \
+	int doc_##k(Doc *d) { return int_shared(d, F_##k, NULL, d->chain.count); } \
 	int doc_set##k(Doc *d, int v, const int *sel, int n) { return set_int(d, F_##k, v, sel, n); }
 
 TEXT_FIELDS(TEXT_CALLS)
@@ -322,7 +308,7 @@ const char *doc_timechildren(Doc *d, const int *sel, int n)
 
 const char *doc_time(Doc *d)
 {
-	ALL_ROWS(text_shared(d, F_time, rows, d->chain.count))
+	return text_shared(d, F_time, NULL, d->chain.count);
 }
 
 /* ---- the chain text format ---- */
@@ -354,10 +340,8 @@ static void set_key(Preset *p, const char *key, const char *value)
 
 typedef struct Parsed
 {
-	Preset **kids;
-	int count;
+	Chain chain;		/* the presets and repeatchain */
 	Preset *head;		/* the lines before the first [preset], read as a preset */
-	int repeatchain;
 	int *sel;
 	int nsel;
 } Parsed;
@@ -382,7 +366,7 @@ static void parse_selected(Parsed *r, const char *value)
 /* Reads chain text: the presets after each [preset] header, and the chain's own lines. */
 static Parsed parse(char *text)
 {
-	Parsed r = { NULL, 0, calloc(1, sizeof(Preset)), 1, NULL, 0 };
+	Parsed r = { { NULL, 0, 1 }, calloc(1, sizeof(Preset)), NULL, 0 };
 	Preset *cur = NULL;
 	char *line = text;
 
@@ -399,8 +383,7 @@ static Parsed parse(char *text)
 		if (strcmp(line, "[preset]") == 0)
 		{
 			cur = calloc(1, sizeof(Preset));
-			r.kids = realloc(r.kids, sizeof(Preset *) * (r.count + 1));
-			r.kids[r.count++] = cur;
+			chain_insert(&r.chain, r.chain.count, &cur, 1);
 		}
 		else if ((eq = strchr(line, '=')) != NULL)
 		{
@@ -410,7 +393,7 @@ static Parsed parse(char *text)
 			else
 			{
 				if (strcmp(line, "repeatchain") == 0)
-					r.repeatchain = atoi(eq + 1);
+					r.chain.repeatchain = atoi(eq + 1);
 				else if (strcmp(line, "selected") == 0)
 					parse_selected(&r, eq + 1);
 				set_key(r.head, line, eq + 1);
@@ -423,11 +406,7 @@ static Parsed parse(char *text)
 
 static void parsed_free(Parsed *r)
 {
-	int i;
-
-	for (i = 0; i < r->count; i++)
-		preset_free(r->kids[i]);
-	free(r->kids);
+	chain_clear(&r->chain);
 	if (r->head)
 		preset_free(r->head);
 	free(r->sel);
@@ -705,14 +684,14 @@ int doc_paste(Doc *d, const char *text, int textlen, char *err, int errlen, cons
 	copy[textlen] = '\0';
 	r = parse(copy);
 	free(copy);
-	count = r.count;
+	count = r.chain.count;
 	if (count == 0)
 		message(err, errlen, "cannot paste", "the text", "it holds no [preset]");
 	else
 	{
 		begin_change(d, sel, n);
-		chain_insert(&d->chain, after_selection(d, sel, n), r.kids, count);
-		r.count = 0;
+		chain_insert(&d->chain, after_selection(d, sel, n), r.chain.kids, count);
+		r.chain.count = 0;
 	}
 	parsed_free(&r);
 	return count;
@@ -732,8 +711,8 @@ static char *stem(const char *file)
 
 int doc_importfiles(Doc *d, char **files, int nfiles, int pos, char *err, int errlen, const int *sel, int n, int skipbad, int *added)
 {
-	Preset **all = NULL;
-	int i, count = 0, bad = 0;
+	Chain all = { NULL, 0, 1 };
+	int i, bad = 0;
 
 	if (err && errlen > 0)
 		*err = '\0';
@@ -757,37 +736,30 @@ int doc_importfiles(Doc *d, char **files, int nfiles, int pos, char *err, int er
 		}
 		r = parse(text);
 		free(text);
-		if (r.count == 0)
+		if (r.chain.count == 0)
 		{
 			/* A file with no [preset] header is one preset, named after the file. */
 			if (!r.head->text[F_name])
 				r.head->text[F_name] = stem(files[i]);
-			r.kids = malloc(sizeof(Preset *));
-			r.kids[r.count++] = r.head;
+			chain_insert(&r.chain, 0, &r.head, 1);
 			r.head = NULL;
 		}
-		all = realloc(all, sizeof(Preset *) * (count + r.count));
-		memcpy(all + count, r.kids, sizeof(Preset *) * r.count);
-		count += r.count;
-		r.count = 0;
+		chain_insert(&all, all.count, r.chain.kids, r.chain.count);
+		r.chain.count = 0;
 		parsed_free(&r);
 	}
 	if (bad > 0 && !skipbad)
-	{
-		for (i = 0; i < count; i++)
-			preset_free(all[i]);
-		count = 0;
-	}
-	if (count > 0)
+		chain_clear(&all);
+	if (all.count > 0)
 	{
 		if (pos < 0 || pos > d->chain.count)
 			pos = d->chain.count;
 		begin_change(d, sel, n);
-		chain_insert(&d->chain, pos, all, count);
+		chain_insert(&d->chain, pos, all.kids, all.count);
 	}
-	free(all);
 	if (added)
-		*added = count;
+		*added = all.count;
+	free(all.kids);
 	return bad == 0;
 }
 
@@ -804,7 +776,7 @@ int doc_openfile(Doc *d, const char *file, char *err, int errlen, const int *sel
 	}
 	r = parse(text);
 	free(text);
-	if (r.count == 0)
+	if (r.chain.count == 0)
 	{
 		message(err, errlen, "cannot open", file, "it holds no [preset]");
 		parsed_free(&r);
@@ -812,11 +784,9 @@ int doc_openfile(Doc *d, const char *file, char *err, int errlen, const int *sel
 	}
 	begin_change(d, sel, n);
 	chain_clear(&d->chain);
-	d->chain.kids = r.kids;
-	d->chain.count = r.count;
-	d->chain.repeatchain = r.repeatchain;
-	r.kids = NULL;
-	r.count = 0;
+	d->chain = r.chain;
+	r.chain.kids = NULL;
+	r.chain.count = 0;
 	for (i = 0; i < r.nsel; i++)
 		if (valid(d, r.sel[i]))
 			r.sel[kept++] = r.sel[i];
