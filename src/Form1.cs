@@ -398,7 +398,7 @@ namespace ChainEditor
 			if (text != null)
 				text.Cut();
 			else if (document.cutSelection(presets))
-				refresh(null, 0, 0);
+				selectionChanged();
 		}
 
 		private void copy()
@@ -430,7 +430,7 @@ namespace ChainEditor
 			}
 			else if (document.deleteSelection(presets))
 			{
-				refresh(null, 0, 0);
+				selectionChanged();
 			}
 		}
 
