@@ -10,11 +10,11 @@ public unsafe partial class Document : IDisposable
 	{
 		// The converted path is only needed for doc_new and is freed right after, so the native
 		// document must not keep this pointer.
-		sbyte* string2 = Module1.fn(@base);
-		doc = Module1.doc_new(string2);
+		sbyte* nativeBase = Module1.fn(@base);
+		doc = Module1.doc_new(nativeBase);
 		form = form1;
 		basedir = @base;
-		Module1.free(string2);
+		Module1.free(nativeBase);
 	}
 
 	public Enumerator enumNames()
@@ -157,9 +157,9 @@ public unsafe partial class Document : IDisposable
 		this.doc = null;
 	}
 
-	protected virtual void Dispose(bool te_parm_disposing)
+	protected virtual void Dispose(bool disposing)
 	{
-		if (te_parm_disposing)
+		if (disposing)
 		{
 			Doc* doc = this.doc;
 

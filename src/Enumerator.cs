@@ -31,9 +31,9 @@ public unsafe class Enumerator : IDisposable
 		}
 	}
 
-	protected virtual void Dispose(bool te_parm_disposing)
+	protected virtual void Dispose(bool disposing)
 	{
-		if (te_parm_disposing)
+		if (disposing)
 		{
 			DocEnum* docEnum = this.docEnum;
 
