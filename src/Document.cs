@@ -82,8 +82,6 @@ public unsafe partial class Document : IDisposable
 
 	private void release()
 	{
-		Doc* doc = this.doc;
-
 		if (doc != null)
 		{
 			Module1.doc_free(doc);
@@ -145,8 +143,6 @@ public unsafe partial class Document : IDisposable
 
 	public void windowclosed()
 	{
-		Doc* doc = this.doc;
-
 		if (doc != null)
 		{
 			Module1.doc_free(doc);
@@ -161,8 +157,6 @@ public unsafe partial class Document : IDisposable
 	{
 		if (disposing)
 		{
-			Doc* doc = this.doc;
-
 			if (doc != null)
 			{
 				Module1.doc_free(doc);

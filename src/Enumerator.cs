@@ -23,8 +23,6 @@ public unsafe class Enumerator : IDisposable
 
 	private void release()
 	{
-		DocEnum* docEnum = this.docEnum;
-
 		if (docEnum != null)
 		{
 			Module1.enum_free(docEnum);
@@ -35,8 +33,6 @@ public unsafe class Enumerator : IDisposable
 	{
 		if (disposing)
 		{
-			DocEnum* docEnum = this.docEnum;
-
 			if (docEnum != null)
 			{
 				Module1.enum_free(docEnum);
