@@ -853,17 +853,15 @@ internal partial class Module1
     [STAThread]
     internal static int Main(string[] args)
     {
-        int num = 0;
         int opened = 0;
         Application.EnableVisualStyles();
         Application.SetCompatibleTextRenderingDefault(defaultValue: false);
-        int num2 = args.Length;
-        if (num2 > 0)
+        if (args.Length > 0)
         {
-            for (num = 0; num < num2; num++)
+            for (int i = 0; i < args.Length; i++)
             {
                 Form1 form = new Form1();
-                if (form.openfile(args[num]) != 0)
+                if (form.openfile(args[i]) != 0)
                 {
                     opened++;
                     form.Show();
@@ -907,14 +905,14 @@ internal partial class Module1
 
         // The malloc result is not checked. Every slot below is written, so no zero-fill is
         // needed.
-        int* ptr = (int*)malloc((uint)(count << 2));
-        for (int num = 0; num < count; num++)
+        int* indices = (int*)malloc((uint)(count * sizeof(int)));
+        for (int i = 0; i < count; i++)
         {
-            *(int*)(num * 4 + (nint)ptr) = list[num];
+            indices[i] = list[i];
         }
 
         *len = count;
-        return ptr;
+        return indices;
     }
 
     /// <summary>
@@ -924,11 +922,10 @@ internal partial class Module1
     /// </summary>
     internal static unsafe sbyte** freeFiles(sbyte** files, int filelen)
     {
-        for (int num = 0; num < filelen; num++)
+        for (int i = 0; i < filelen; i++)
         {
-            nint num2 = *(nint*)(num * sizeof(nint) + (nint)files);
-            if (num2 != 0)
-                free((void*)num2);
+            if (files[i] != null)
+                free(files[i]);
         }
 
         free(files);
@@ -942,39 +939,36 @@ internal partial class Module1
     /// </summary>
     internal static unsafe sbyte** toNativeFiles(string[] FileNames, int* len)
     {
-        int num = FileNames.Length;
+        int count = FileNames.Length;
         *len = 0;
-        if (num == 0)
+        if (count == 0)
             return null;
-        // calloc zero-fills the slots. This is what lets the cleanup loop below walk all num
+        // calloc zero-fills the slots. This is what lets the cleanup loop below walk all count
         // entries and free only the ones already filled, even when the failure happens part-way
         // through.
-        sbyte** ptr = (sbyte**)calloc((uint)num, (uint)sizeof(nint));
-        if (ptr == null)
+        sbyte** files = (sbyte**)calloc((uint)count, (uint)sizeof(sbyte*));
+        if (files == null)
             return null;
-        for (int num2 = 0; num2 < num; num2++)
+        for (int i = 0; i < count; i++)
         {
-            string text = FileNames[num2];
-            sbyte* ptr2 = toNativeString(text);
-            *(nint*)(num2 * sizeof(nint) + (nint)ptr) = (nint)ptr2;
+            files[i] = toNativeString(FileNames[i]);
             // Any single conversion failure discards everything built so far. The caller never
             // sees a partly filled array.
-            if (ptr2 == null)
+            if (files[i] == null)
             {
-                for (int num3 = 0; num3 < num; num3++)
+                for (int j = 0; j < count; j++)
                 {
-                    nint num4 = *(nint*)(num3 * sizeof(nint) + (nint)ptr);
-                    if (num4 != 0)
-                        free((void*)num4);
+                    if (files[j] != null)
+                        free(files[j]);
                 }
 
-                free(ptr);
+                free(files);
                 return null;
             }
         }
 
-        *len = num;
-        return ptr;
+        *len = count;
+        return files;
     }
 
     /// <summary>
@@ -1020,23 +1014,23 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void setSelectedIndices(ListBox listbox, int* val, int len, int offset, int total)
     {
-        int num;
+        int i;
         ListBox.SelectedIndexCollection selectedIndices = listbox.SelectedIndices;
         listbox.BeginUpdate();
         selectedIndices.Clear();
         // With offset 0 the saved indices are re-selected unchanged.
         if (offset != 0)
         {
-            for (num = 0; num < len; num++)
+            for (i = 0; i < len; i++)
             {
-                int num2 = *(int*)(num * 4 + (nint)val);
+                int index = val[i];
                 // Moving up: the buffer is walked from the front. An index that already sits at
                 // its own position in the sorted list is part of a block packed against the top,
                 // so it stays put while the others shift. Example: {0, 1, 4} with offset -1
                 // becomes {0, 1, 3}. Rows 0 and 1 cannot go higher.
                 if (offset < 0)
                 {
-                    *(int*)(num * 4 + (nint)val) = ((num2 > num) ? (num2 + offset) : num);
+                    val[i] = index > i ? index + offset : i;
                     continue;
                 }
 
@@ -1044,14 +1038,14 @@ internal partial class Module1
                 // k-th index from the end is pinned at total-1-k once the rows below it are full.
                 // Example: total 5 and {2, 4} with offset +1 gives 4, which stays at 4, and 2,
                 // which becomes 3, so the result is {3, 4}.
-                num2 = *(int*)((len - 1 - num) * 4 + (nint)val);
-                *(int*)((len - 1 - num) * 4 + (nint)val) = ((num2 < total - 1 - num) ? (num2 + offset) : (total - 1 - num));
+                index = val[len - 1 - i];
+                val[len - 1 - i] = index < total - 1 - i ? index + offset : total - 1 - i;
             }
         }
 
-        for (num = 0; num < len; num++)
+        for (i = 0; i < len; i++)
         {
-            selectedIndices.Add(*(int*)(num * 4 + (nint)val));
+            selectedIndices.Add(val[i]);
         }
 
         listbox.EndUpdate();
@@ -1160,14 +1154,14 @@ internal partial class Module1
     /// </summary>
     internal static void selectAll(ListBox listbox)
     {
-        int num = listbox.Items.Count;
+        int count = listbox.Items.Count;
         listbox.BeginUpdate();
         listbox.SelectedIndices.Clear();
-        if (num > 0)
+        if (count > 0)
         {
-            for (int num2 = 0; num2 < num; num2++)
+            for (int i = 0; i < count; i++)
             {
-                listbox.SelectedIndices.Add(num2);
+                listbox.SelectedIndices.Add(i);
             }
         }
 
