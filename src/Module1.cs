@@ -1053,14 +1053,12 @@ internal partial class Module1
 
     /// <summary>
     /// Clipboard callback handed to the native library. context is the key under which the owning
-    /// Document is registered in Document.docs. The lookup result is discarded. copy_data must be a
-    /// null-terminated 8-bit string, and new string(sbyte*) decodes it with the system ANSI code
-    /// page. Clipboard.SetText needs an STA thread, which main declares, and throws on an empty
-    /// string.
+    /// Document is registered in Document.docs. copy_data must be a null-terminated 8-bit string,
+    /// and new string(sbyte*) decodes it with the system ANSI code page. Clipboard.SetText needs
+    /// an STA thread, which Main declares, and throws on an empty string.
     /// </summary>
     internal static unsafe void copyToClipboard(void* context, sbyte* copy_data)
     {
-        _ = (Document)Document.docs[(IntPtr)context];
         Clipboard.SetText(new string(copy_data));
     }
 
@@ -1078,8 +1076,6 @@ internal partial class Module1
         {
             text.Text = Convert.ToString(val);
         }
-
-        _ = text.Text;
     }
 
     /// <summary>
@@ -1096,23 +1092,21 @@ internal partial class Module1
         {
             text.Text = Convert.ToString(val);
         }
-
-        _ = text.Text;
     }
 
     /// <summary>
     /// Checks the radio button only for exactly 1. Any other value, including int.MinValue,
     /// unchecks it.
     /// </summary>
-    internal static void setRadio(int val, RadioButton text, ValueType last)
+    internal static void setRadio(int val, RadioButton radio, ValueType last)
     {
         if (val == 1)
         {
-            text.Checked = true;
+            radio.Checked = true;
         }
         else
         {
-            text.Checked = false;
+            radio.Checked = false;
         }
     }
 
@@ -1142,7 +1136,6 @@ internal partial class Module1
     /// Compares exact runtime types. A subclass of TextBox does not count as the same type as
     /// TextBox.
     /// </summary>
-    [return: MarshalAs(UnmanagedType.U1)]
     internal static bool isSameType(Control active, object textBox)
     {
         return active.GetType() == textBox.GetType();
@@ -1172,7 +1165,7 @@ internal partial class Module1
     /// Only the page's direct child controls change. Controls nested inside a panel or group box
     /// are reached only through their container's Enabled state.
     /// </summary>
-    internal static void setPageEnabled(TabPage page, [MarshalAs(UnmanagedType.U1)] bool enabled)
+    internal static void setPageEnabled(TabPage page, bool enabled)
     {
         foreach (Control control in page.Controls)
         {
